@@ -30,9 +30,15 @@ void PrintStatus()
     GameManager game = GameManager.instance;
     UiManager ui = UiManager.instance;
     InputManager input = InputManager.instance;
+    string ahead = "none";
+    if (game.activeCircles.Count > 0)
+    {
+        CirclePart part = game.ball.GetPartInLine(game.activeCircles[0]);
+        ahead = part._renderer.enabled ? part.material.color.ToString() : "gap";
+    }
     string transition = ui.transitionLevelTxt.gameObject.activeSelf ? "\"" + ui.transitionLevelTxt.text + "\"" : "hidden";
     Console.WriteLine($"state={game.gameState} level={ui.currentLevelTxt.text}/{ui.nextLevelTxt.text} progress={input.progresBar.fillAmount:0.00} " +
-        $"ballZ={game.ball.transform.position.z:0.00} ball={game.ball.GetComponent<MeshRenderer>().material.color} " +
+        $"ballZ={game.ball.transform.position.z:0.00} ball={game.ball.GetComponent<MeshRenderer>().material.color} ahead={ahead} " +
         $"rings={game.activeCircles.Count} tube={input.tube.eulerAngles.z:0.0} overlay={Shown(startOverlay)} " +
         $"gameOver={Shown(ui.gameOverPanel)} transitionPanel={Shown(ui.transitionPanel.gameObject)} transition={transition}");
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//Player's ball: carries the colour it must pass rings on.
+//Player's ball: carries a colour and decides how each ring is passed.
 public class Ball : MonoBehaviour
 {
     private MeshRenderer _renderer;//ball's own renderer
@@ -13,5 +13,43 @@ public class Ball : MonoBehaviour
     public void SetNewColor(Color color)
     {
         _renderer.material.color = color;
+    }
+
+    //segment of the ring that is in line with the ball
+    public CirclePart GetPartInLine(Circle circle)
+    {
+        CirclePart nearest = circle.parts[0];
+        for (int i = 1; i < circle.parts.Count; i++)
+        {
+            if (Vector3.Distance(circle.parts[i].go.transform.position, transform.position) < Vector3.Distance(nearest.go.transform.position, transform.position))
+                nearest = circle.parts[i];
+        }
+        return nearest;
+    }
+
+    private void Update()
+    {
+        GameManager gameManager = GameManager.instance;
+        if (gameManager.gameState != GameState.playing) // return if we are not playing
+            return;
+
+        if (gameManager.activeCircles.Count > 0)
+        {
+            // the first active ring is decided when the ball reaches it
+            if (transform.position.z < gameManager.activeCircles[0].transform.position.z)
+                return;
+
+            CirclePart part = GetPartInLine(gameManager.activeCircles[0]);
+            if (!part._renderer.enabled)
+                gameManager.DestroyDİrectPassedCircle();
+            else if (part.material.color == _renderer.material.color)
+                gameManager.DestroyCorrectCircle();
+            else
+                gameManager.GameOver();
+        }
+        else if (transform.position.z >= gameManager.circleEnd.position.z)
+        {
+            gameManager.EndLevelSuccesfully();
+        }
     }
 }

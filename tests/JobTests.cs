@@ -36,6 +36,18 @@ public class JobTests
         Player.Frame();
     }
 
+    // plays as a player would: drags while the segment in line with the ball is not the wanted one, until the next ring is decided
+    void Steer(Func<CirclePart, bool> wanted)
+    {
+        int rings = Game.activeCircles.Count;
+        for (int i = 0; i < 600 && Game.gameState == GameState.playing && Game.activeCircles.Count == rings; i++)
+        {
+            if (!wanted(Game.ball.GetPartInLine(Game.activeCircles[0])))
+                Player.Move(mouseX += 20, 960);
+            Player.Frame();
+        }
+    }
+
     static float SegmentAngle(Circle ring)
     {
         Vector3 p = ring.parts[0].go.transform.position;
@@ -139,6 +151,82 @@ public class JobTests
         Assert.Equal(-40 + 2 * Game.levels[0].speed * Time.deltaTime, BallZ, 3);
         Assert.Equal(BallZ - 10.5f, Camera.main.transform.position.z, 3);
         Assert.Equal((BallZ + 40) / (40 + Game.circleEnd.position.z), Input.progresBar.fillAmount, 4);
+    }
+
+    [Fact]
+    public void Job6_RingsPassOnTheBallsColourOrThroughAGap()
+    {
+        Launch(0);
+        Game.levels[0].typePool = new List<CircleType> { CircleType.part2isBracket };
+        Press();
+        Circle first = Game.activeCircles[0], second = Game.activeCircles[1];
+        // the later rings show other colours than the ball's, one each
+        Color[] others = Game.colors.Where(c => c != BallColor).ToArray();
+        second.parts.ForEach(p => p.material.color = others[0]);
+        Game.activeCircles[2].parts.ForEach(p => p.material.color = others[1]);
+        Steer(p => p._renderer.enabled && p.material.color == BallColor);
+        Assert.Equal(2, Game.activeCircles.Count);
+        Assert.Contains(first, Game.passiveCircles);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.Equal(others[0], BallColor);
+
+        Steer(p => !p._renderer.enabled);
+        Assert.Single(Game.activeCircles);
+        Assert.Contains(second, Game.passiveCircles);
+        Assert.Equal(others[0], BallColor);
+        Assert.Equal(GameState.playing, Game.gameState);
+    }
+
+    [Fact]
+    public void Job7_GameOverThenAPressRetriesTheLevel()
+    {
+        Launch(0);
+        Game.levels[0].typePool = new List<CircleType> { CircleType.part2is50and50 };
+        Press();
+        Steer(p => p.material.color != BallColor);
+        Assert.Equal(GameState.gameOver, Game.gameState);
+        Assert.True(Ui.gameOverPanel.activeSelf);
+        float z = BallZ;
+        Player.Run(0.5f);
+        Assert.Equal(z, BallZ);
+
+        int rings = Game.activeCircles.Count + Game.passiveCircles.Count;
+        Player.Release();
+        Player.Frame();
+        Press();
+        Assert.Equal(GameState.playing, Game.gameState);
+        Assert.False(Ui.gameOverPanel.activeSelf);
+        Assert.Equal(3, Game.activeCircles.Count);
+        Assert.Equal(rings, Game.activeCircles.Count + Game.passiveCircles.Count);
+        Assert.Equal("1", Ui.currentLevelTxt.text);
+        Assert.Equal(-40 + Game.levels[0].speed * Time.deltaTime, BallZ, 3);
+    }
+
+    [Fact]
+    public void Job8_FinishingALevelStartsTheNextByItself()
+    {
+        Launch(0);
+        Game.levels[0].typePool = new List<CircleType> { CircleType.single }; // every ring shows the ball's colour
+        Press();
+        for (int i = 0; i < 1000 && Game.gameState == GameState.playing; i++)
+            Player.Frame();
+        Assert.Equal(GameState.betweenLevel, Game.gameState);
+        Assert.False(Game.circleEnd.gameObject.activeSelf);
+        Assert.Equal(1, Game.userLevel);
+
+        Player.Run(0.5f);
+        Assert.True(Ui.transitionLevelTxt.gameObject.activeSelf);
+        Assert.Equal("LEVEL 1 Completed", Ui.transitionLevelTxt.text);
+        Assert.False(Ui.transitionPanel.gameObject.activeSelf);
+        Player.Run(0.5f);
+        Assert.True(Ui.transitionPanel.gameObject.activeSelf);
+        Player.Run(2);
+        Assert.False(Ui.transitionPanel.gameObject.activeSelf || Ui.transitionLevelTxt.gameObject.activeSelf);
+        Assert.Equal(GameState.betweenLevel, Game.gameState);
+        Player.Run(0.5f);
+        Assert.Equal(GameState.playing, Game.gameState);
+        Assert.Equal(("2", "3"), (Ui.currentLevelTxt.text, Ui.nextLevelTxt.text));
+        Assert.Equal(Game.levels[1].circleCount, Game.activeCircles.Count);
     }
 
     [Fact]

@@ -18,11 +18,17 @@ public class Ball : MonoBehaviour
     //segment of the ring that is in line with the ball
     public CirclePart GetPartInLine(Circle circle)
     {
-        CirclePart nearest = circle.parts[0];
-        for (int i = 1; i < circle.parts.Count; i++)
+        Vector3 ballPosition = transform.position;
+        CirclePart nearest = null;
+        float nearestDistance = float.MaxValue;
+        for (int i = 0; i < circle.parts.Count; i++)
         {
-            if (Vector3.Distance(circle.parts[i].go.transform.position, transform.position) < Vector3.Distance(nearest.go.transform.position, transform.position))
+            float distance = Vector3.Distance(circle.parts[i].go.transform.position, ballPosition);
+            if (distance < nearestDistance)
+            {
                 nearest = circle.parts[i];
+                nearestDistance = distance;
+            }
         }
         return nearest;
     }

@@ -181,7 +181,10 @@ namespace UnityEngine
             get
             {
                 foreach (GameObject go in GameObject.scene)
-                    if (go.activeInHierarchy && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
+                {
+                    Camera camera = go.GetComponent<Camera>();
+                    if (camera != null && go.activeInHierarchy) return camera;
+                }
                 return null;
             }
         }

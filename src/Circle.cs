@@ -45,9 +45,6 @@ public class Circle : MonoBehaviour
     public void FillCircleColor(CircleType _type)
     {
         Color tempColor =Color.red;
-        Color color0 = Color.red;
-        Color color1 = Color.red;
-        Color color2 = Color.red;
         List<Color> tempColorPool = new List<Color>();
         // Any type without a case below leaves the segments as the previous use of this ring left
         // them.

@@ -47,7 +47,7 @@ public class Ball : MonoBehaviour
 
             CirclePart part = GetPartInLine(gameManager.activeCircles[0]);
             if (!part._renderer.enabled)
-                gameManager.DestroyDİrectPassedCircle();
+                gameManager.DestroyDirectPassedCircle();
             else if (part.material.color == _renderer.material.color)
                 gameManager.DestroyCorrectCircle();
             else

@@ -189,7 +189,7 @@ public class GameManager : MonoBehaviour
     }
 
     //destroy the circle when player is lucky  and passes through from the wrong area
-    public void DestroyDİrectPassedCircle()
+    public void DestroyDirectPassedCircle()
     {
         passiveCircles.Add(activeCircles[0]);
         activeCircles[0].gameObject.SetActive(false);

@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, each through the scene the start program builds and its frames.
-public class JobTests
+// The game played through the scene the start program builds and its frames.
+public class GameTests
 {
     GameObject startOverlay;
     float mouseX = 540;
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job1_LaunchShowsTheMenu()
+    public void LaunchShowsTheMenu()
     {
         Launch(0);
         Assert.Equal(GameState.menu, Game.gameState);
@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_PressBuildsTheLevelAndStarts()
+    public void PressBuildsTheLevelAndStarts()
     {
         Launch(2);
         Press();
@@ -84,7 +84,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_EachLayoutShowsItsArcs()
+    public void EachLayoutShowsItsArcs()
     {
         // a letter a colour, '-' hidden, each followed by its segment count
         Dictionary<CircleType, string> layouts = new Dictionary<CircleType, string>
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_SpinningRingsTurnAboutTheirAxisAndStillOnesDoNot()
+    public void SpinningRingsTurnAboutTheirAxisAndStillOnesDoNot()
     {
         Launch(2); // every ring of the last level spins
         Press();
@@ -134,7 +134,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_DragTurnsTheTubeOnlyWhilePlaying()
+    public void DragTurnsTheTubeOnlyWhilePlaying()
     {
         Launch(0);
         Player.Move(700, 960);
@@ -154,7 +154,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_RingsPassOnTheBallsColourOrThroughAGap()
+    public void RingsPassOnTheBallsColourOrThroughAGap()
     {
         Launch(0);
         Game.levels[0].typePool = new List<CircleType> { CircleType.part2isBracket };
@@ -178,7 +178,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_GameOverThenAPressRetriesTheLevel()
+    public void GameOverThenAPressRetriesTheLevel()
     {
         Launch(0);
         Game.levels[0].typePool = new List<CircleType> { CircleType.part2is50and50 };
@@ -203,7 +203,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_FinishingALevelStartsTheNextByItself()
+    public void FinishingALevelStartsTheNextByItself()
     {
         Launch(0);
         Game.levels[0].typePool = new List<CircleType> { CircleType.single }; // every ring shows the ball's colour
@@ -230,7 +230,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_TheSavedLevelIsReadBackAfterARestart()
+    public void TheSavedLevelIsReadBackAfterARestart()
     {
         Launch(0);
         Game.userLevel = 1;
